@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class TutorialText : MonoBehaviour
+{
+
+    void Start()
+    {
+    }
+
+    void OnEnable()
+    {
+    }
+
+    void Update()
+    {
+        float z = 1 + Mathf.PingPong(Time.time * 0.05f, 0.5f);
+        gameObject.transform.localScale=(new Vector3(z, z, z));
+
+    }
+}
