@@ -444,7 +444,7 @@ public class Ball : MonoBehaviour {
                 // the same at other frame rates.
                 float deltaTime = Time.deltaTime / 0.01666f;
 
-                transform.Translate(CONST_DELTA_TIME * ballVelocity * deltaTime );
+                transform.Translate(CONST_DELTA_TIME * ballVelocity * deltaTime, Space.World);
 
                 ballVelocity.y -= BALL_VELOCITY_REDUCING_CONST * deltaTime;
 

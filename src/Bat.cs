@@ -23,7 +23,7 @@ public class Bat : MonoBehaviour {
         // Each shot defines an allowed sector between two scoring-zone directions seen from the
         // bat. A swing direction inside the sector is kept; one outside it is replaced by a random
         // angle on the side it left.
-        if (BatsManManager.instance.currentShot == BatsManManager.ShotType.SHOT_1)
+        if (BatsManManager.instance.currentShot == BatsManManager.ShotType.GROUNDED_SHOT)
         {
 
             secondVector = (GameManager.instance.BottomLeftRunsObject.transform.position - BatsManManager.instance.bat.transform.position);
