@@ -88,8 +88,8 @@ public class EndlessTests : GameTest
 		Run("press GameOverPanel.ShowLoadningOnPlayAgain", "wait 2.5");
 		Assert.Contains("Count3: 3", Show());
 		Assert.Equal(0, ScoreManager.instance.levelRuns);
-		Run("press MainMenu.PauseMenuButtonPressed", "press MainMenu.MainmenuOnPauseMenuPressed");
-		Assert.StartsWith("panels: MainMenuPanel", Show());
+		Run("wait 10", "press RevivePanel.ReviveCancelPressed", "press DotsManager.GameOverContinuePressed", "wait 0.1");
+		Assert.Equal("panels: MainMenuPanel, DailyBonusPanel", Show().Split('\n')[0].Trim());
 	}
 
 	[Fact]
@@ -121,6 +121,8 @@ public class EndlessTests : GameTest
 		Assert.False(GameManager.instance.isGamePaused);
 		Run("wait 0.5");
 		Assert.NotEqual(ball, BallManager.instance.currentBallLeft.transform.position);
+		Run("press MainMenu.PauseMenuButtonPressed", "wait 0.1", "press MainMenu.MainmenuOnPauseMenuPressed");
+		Assert.StartsWith("panels: MainMenuPanel", Show());
 	}
 
 	[Fact]
