@@ -330,6 +330,7 @@ public static class Scenes
 		score.Missions_sixesNumberText = Label(inGamePanel.scoreboardTextPanel_Missions, "Sixes", "");
 		score.missionTextOnScoreBoard = Label(inGamePanel.scoreboardTextPanel_Missions, "Mission", "");
 		score.missionProgressSlider = Add<Slider>(Make("MissionProgress", inGamePanel.scoreboardTextPanel_Missions));
+		Add<MissionProgressText>(Label(inGamePanel.scoreboardTextPanel_Missions, "MissionProgressText", "").gameObject);
 		GameObject challengeBoard = inGamePanel.scoreboardTextPanel_Challenges;
 		score.Challenge_myTeamTitleText = Label(challengeBoard, "MyTeam", "");
 		score.Challenge_myTeamScoreText = Label(challengeBoard, "MyTeamScore", "");

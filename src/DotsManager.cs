@@ -235,7 +235,7 @@ public class DotsManager : MonoBehaviour {
 
 		if (GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MISSIONS)
 		{
-			bool isMissionCompleted = MissionManager.instance.CheckForMissionCompletion();
+			bool isMissionCompleted = MissionManager.instance.isActiveMissionCompleted || MissionManager.instance.CheckForMissionCompletion();
 			StartCoroutine(ShowMissionResult(isMissionCompleted));
 		}
 		else if (GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_CHALLENGES)
