@@ -220,7 +220,7 @@ namespace UnityEngine
     /// the int range is (max, min], e.g. Range(-1, -10) gives -9 to -1.</summary>
     public static class Random
     {
-        static System.Random rng = new System.Random(0);
+        static System.Random rng = new System.Random();
         internal static void Seed(int seed) { rng = new System.Random(seed); }
         public static float value => (float)rng.NextDouble();
         public static int Range(int min, int max)
