@@ -4,7 +4,7 @@ using System;
 
 /// <summary>
 /// Daily bonus popup: one cash bonus per day, counted in days since the first claim, for
-/// DAILY_BONUS_DAYS days.
+/// DAILY_BONUS_DAYS days; once they are over the popup closes as soon as it opens.
 /// </summary>
 public class DailyBonusPanel : MonoBehaviour {
 
@@ -17,7 +17,7 @@ public class DailyBonusPanel : MonoBehaviour {
 		GoogleAnalyticsV4.instance.LogScreen ("DailyBonus");
 
 		if (PlayerPrefs.GetInt ("IS_DAILY_BONUS_LIMIT_OVER", 0) == 1) {
-			bonusText.text = "Daily bonus is over";
+			gameObject.SetActive (false);
 		} else if (GetDayNumber () < PlayerPrefs.GetInt ("LAST_BONUS_REWARDED_DAY_NUMBER", 0)) {
 			bonusText.text = "Come back tomorrow for your next bonus";
 		} else {
@@ -45,7 +45,7 @@ public class DailyBonusPanel : MonoBehaviour {
 		SoundManager.instance.PlayButtonClickSFX ();
 
 		int dayNum = GetDayNumber ();
-		if (PlayerPrefs.GetInt ("IS_DAILY_BONUS_LIMIT_OVER", 0) == 1 || dayNum < PlayerPrefs.GetInt ("LAST_BONUS_REWARDED_DAY_NUMBER", 0)) {
+		if (dayNum < PlayerPrefs.GetInt ("LAST_BONUS_REWARDED_DAY_NUMBER", 0)) {
 			gameObject.SetActive (false);
 			return;
 		}

@@ -148,6 +148,7 @@ public class ServicesTests : GameTest
 		Run("press DailyBonusPanel.ClaimPressed");
 		Assert.Equal(6, PlayerPrefs.GetInt("DAY_NUM"));
 		Assert.Equal(1, PlayerPrefs.GetInt("IS_DAILY_BONUS_LIMIT_OVER"));
+		PlayerPrefs.SetString("LaunchDateAndTime", DateTime.Now.Date.AddDays(-7).ToString());
 		Relaunch();
 		Assert.Null(GameObject.Find("DailyBonusButton"));
 		Assert.DoesNotContain("DailyBonusPanel", Show());
