@@ -134,6 +134,9 @@ public static class Scenes
 		GameObject canvas = Make("Canvas");
 		Add<RectTransform>(canvas);
 
+		// Made before the field so that its Update mirrors the opponent's ball before OpponentBall moves a hit one.
+		GameObject multiplayerManager = Make("MultiplayerManager");
+
 		// The field: everything that InGamePanel shows and hides as the 3D objects.
 		GameObject field = Make("InGame3DObjects", null, 0, 0, false);
 		GameObject batsman = Make("Batsman", field, -6.67f, -2.2f);
@@ -377,7 +380,7 @@ public static class Scenes
 		batsmanManager.shot3Rollover = Make("Shot3Rollover", batsmanManager.Shot3.gameObject);
 		batsmanManager.shot4Rollover = Make("Shot4Rollover", batsmanManager.Shot4.gameObject);
 
-		MultiplayerManager multiplayer = Add<MultiplayerManager>(Make("MultiplayerManager"));
+		MultiplayerManager multiplayer = Add<MultiplayerManager>(multiplayerManager);
 		multiplayer.mainMenu = menu;
 		multiplayer.ball_VP = ballVP;
 		multiplayer.batsman_VP = batsmanVP;
