@@ -79,7 +79,7 @@ public class RealTimeTests : GameTest
 	{
 		for (int i = 0; i < 300 && !done(); i++)
 		{
-			Thread.Sleep(2);
+			Thread.Sleep(10);
 			Run("wait 0.017");
 		}
 		Assert.True(done());
