@@ -67,6 +67,8 @@ public class VirtualPlayerTests : GameTest
 		Launch();
 		GeneralManager.instance.currentGameMode = GeneralManager.GameMode.GAMEMODE_MULTIPLAYER;
 		MultiplayerManager.instance.currentBetMode = stake;
+		MainMenu.instance.gamePanel.SetActive(true);
+		GeneralManager.instance.SetTotalCash(0);
 		MultiplayerManager.instance.opponentLevelScore = 20;
 		ScoreManager.instance.levelRuns = runs;
 		ScoreManager.instance.numOfBallPlayedinSession = 12;
