@@ -30,6 +30,11 @@ public class EndlessTests : GameTest
 		Assert.True(StoreManager.instance.isInitialised);
 		Assert.True(MultiplayerManager.instance.IsGPGSReadyToUse());
 		Assert.Equal(7, MissionManager.instance.missions.Length);
+		for (int i = 0; i < 100 && !log.ToString().Contains("ERROR: "); i++)
+		{
+			System.Threading.Thread.Sleep(100);
+			Run("wait 0.1");
+		}
 		Assert.Contains("ERROR: ", log.ToString());
 	}
 

@@ -105,6 +105,7 @@ public class RealTimeTests : GameTest
 		peer.Meet();
 		Until(() => Show().Contains("LoadingPanel"));
 		Assert.Contains("Peer has joined against you", Show());
+		Until(() => peer.Received().Count > 0);
 		Assert.Equal("U$Player", Encoding.UTF8.GetString(peer.Received()[0]));
 
 		int sent = 0, launches = 0;
