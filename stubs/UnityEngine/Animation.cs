@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
     /// <summary>A clip is only a length here: <c>new AnimationClip { length = 1f }</c>.</summary>
     public class AnimationClip : Object
@@ -24,8 +24,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Play(name) stops the others and plays it (time kept if it was playing, else 0); PlayQueued
-    /// starts it once nothing else plays; time advances by deltaTime * speed; Once (and Default,
-    /// Clamp) stops at the length with time back to 0, Loop and PingPong wrap, ClampForever holds.
+    /// starts it once nothing else plays; time advances by deltaTime * speed; Once (and Default)
+    /// stops at the length with time back to 0, Loop wraps.
     /// </summary>
     public class Animation : Behaviour
     {
@@ -90,11 +90,7 @@ namespace UnityEngine
                 switch (s.wrapMode)
                 {
                     case WrapMode.Loop:
-                    case WrapMode.PingPong:
                         s.time = len > 0 ? s.time % len : 0;
-                        break;
-                    case WrapMode.ClampForever:
-                        s.time = len;
                         break;
                     default:
                         s.playing = false;

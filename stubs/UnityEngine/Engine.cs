@@ -32,7 +32,7 @@ namespace UnityEngine
     /// that go inactive; SetActive(true) sends Awake (first time) and OnEnable. Behaviour.enabled = false
     /// only sends OnDisable and stops Update (coroutines go on). StartCoroutine on an inactive object logs
     /// an error and returns null.</item>
-    /// <item>Debug.Log prints the message, LogWarning "Warning: ...", LogError "Error: ...", one line each
+    /// <item>Debug.Log prints the message, LogError "Error: ...", one line each
     /// on standard output. Exceptions thrown by messages and coroutines are logged with LogError.</item>
     /// </list>
     /// </summary>

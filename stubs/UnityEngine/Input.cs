@@ -58,7 +58,6 @@ namespace UnityEngine
         /// <summary>The last tapped point (kept after the tap, as the mouse stays where it was).</summary>
         public static Vector3 mousePosition => mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && tapNow;
-        public static int touchCount => tapNow ? 1 : 0;
         public static Touch[] touches => tapNow
             ? new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(mouse.x, mouse.y) } }
             : new Touch[0];

@@ -73,7 +73,6 @@ namespace UnityEngine
             if (!Engine.building) Engine.Refresh(this);
         }
 
-        public bool CompareTag(string t) => tag == t;
 
         public T GetComponent<T>()
         {
@@ -196,7 +195,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
         /// <summary>Stops the coroutines of this behaviour started by that method name.</summary>
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
 
         public static void print(object message) => Debug.Log(message);
     }

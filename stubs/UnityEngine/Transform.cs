@@ -15,7 +15,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         /// <summary>Re-parents; with worldPositionStays the world position, rotation and scale are kept.</summary>

@@ -15,7 +15,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : MaskableGraphic
@@ -29,12 +28,10 @@ namespace UnityEngine.UI
 
     public class Button : Selectable { }
 
-    /// <summary>value is kept between minValue and maxValue (0 and 1 by default).</summary>
+    /// <summary>value is kept between 0 and 1.</summary>
     public class Slider : Selectable
     {
-        float min, max = 1f, current;
-        public float minValue { get => min; set { min = value; this.value = current; } }
-        public float maxValue { get => max; set { max = value; this.value = current; } }
-        public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
+        float current;
+        public float value { get => current; set => current = Mathf.Clamp01(value); }
     }
 }
