@@ -176,10 +176,10 @@ public static class Scenes
 		bottomRight.isThisForOut = true;
 
 		GameObject wicketPoint = Box("WicketPoint", field, 6f, 3f, 1f, 1f).gameObject;
-		Collider(wicketPoint, 1f, 1f);
+		Add<BoxCollider>(wicketPoint);
 		Add<WicketPoint>(wicketPoint).image = wicketPoint.GetComponent<Image>();
 		GameObject cashPack = Box("PowerUp_Cashpack", field, 6f, 0f, 1f, 1f, false).gameObject;
-		Collider(cashPack, 1f, 1f);
+		Add<BoxCollider>(cashPack);
 		PowerUp powerUp = Add<PowerUp>(cashPack);
 		powerUp.image = cashPack.GetComponent<Image>();
 		powerUp.powerUpType = GameManager.PowerUpType.POWERUP_CASHPACK;
@@ -519,7 +519,7 @@ public static class Scenes
 	static ScoreBoard Board(GameObject field, string name, int runs, float x, float y, float width, float height)
 	{
 		Image image = Box(name, field, x, y, width, height);
-		Collider(image.gameObject, width, height);
+		Add<BoxCollider>(image.gameObject);
 		ScoreBoard board = Add<ScoreBoard>(image.gameObject);
 		board.AwardScore = runs;
 		board.scoreBoardImage = image;
@@ -530,7 +530,7 @@ public static class Scenes
 	static ScoreBoardForOpponent OpponentBoard(GameObject field, int runs, float x, float y, float width, float height, Text numberToAnimate)
 	{
 		Image image = Box("OpponentScoreBoard_" + runs, field, x, y, width, height);
-		Collider(image.gameObject, width, height);
+		Add<BoxCollider>(image.gameObject);
 		ScoreBoardForOpponent board = Add<ScoreBoardForOpponent>(image.gameObject);
 		board.AwardScore = runs;
 		board.numberToAnimate = numberToAnimate;
