@@ -125,7 +125,7 @@ public class AdMob : MonoBehaviour
 		public void CacheInterstitial ()
 		{
 				if (!isRewardedVideoAvailable) RequestRewardBasedVideo ();
-				if (!interstitial.IsLoaded ()) LoadAd ();
+				if (!interstitial.IsLoaded ()) RequestInterstitial ();
 		}
 
 		public void LoadAd ()

@@ -20,6 +20,9 @@ public class AudienceNetworkInterstitialAd : MonoBehaviour
 
 		public void LoadInterstitial ()
 		{
+				if (interstitialAd != null) {
+						interstitialAd.Dispose ();
+				}
 				interstitialAd = new InterstitialAd ("YOUR_PLACEMENT_ID");
 				// Register for ad events
 				interstitialAd.Register (gameObject);
@@ -34,6 +37,7 @@ public class AudienceNetworkInterstitialAd : MonoBehaviour
 				});
 				interstitialAd.InterstitialAdWillLogImpression = (delegate () {
 						Debug.Log ("Interstitial ad logged impression.");
+						isLoaded = false;
 						
 						// The impression, not a close event, drives game flow: quit if exiting,
 						// otherwise advance.

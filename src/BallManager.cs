@@ -32,11 +32,11 @@ public class BallManager : MonoBehaviour {
     public float MOVE_DOWN_DISTANCE;
 
 	/// <summary>
-	/// Screen sizes are read when the field initialisers run, so these points reflect the screen
-	/// size at creation.
+	/// Screen sizes are read in Awake, as the engine allows no screen query while the component is
+	/// built.
 	/// </summary>
-	private Vector3 preAnimP0_Left= new Vector3(0,0,0), preAnimP1_Left = new Vector3(Screen.width/2f,0,0);
-	private Vector3 preAnimP0_Right = new Vector3(Screen.width, 0, 0), preAnimP1_Right = new Vector3(Screen.width/2f, 0, 0);
+	private Vector3 preAnimP0_Left= new Vector3(0,0,0), preAnimP1_Left;
+	private Vector3 preAnimP0_Right, preAnimP1_Right;
 	private Vector3 preAnimP2_Left;
 	private Vector3 preAnimP2_Right;
 
@@ -68,6 +68,10 @@ public class BallManager : MonoBehaviour {
 		currentBallLeft.ballState = BallState.NONE;
 
 		currentBallLeft.hitTargetPos = new Vector3(Screen.width/2f, Screen.height+20, 0f);
+
+		preAnimP1_Left = new Vector3(Screen.width/2f,0,0);
+		preAnimP0_Right = new Vector3(Screen.width, 0, 0);
+		preAnimP1_Right = new Vector3(Screen.width/2f, 0, 0);
 
 	}
 

@@ -314,10 +314,9 @@ public class BatsManManager : MonoBehaviour
     }
 
     if(Input.GetMouseButtonDown(0) && GameManager.instance.isInGame){
-      // A tap inside a shot button selects a shot and must not also swing the bat. Rect.Contains
-      // compares local rect space against screen pixels, so the test only matches when both line
-      // up.
-      if(Shot1.rectTransform.rect.Contains(Input.mousePosition) || Shot2.rectTransform.rect.Contains(Input.mousePosition) || Shot3.rectTransform.rect.Contains(Input.mousePosition) || Shot4.rectTransform.rect.Contains(Input.mousePosition)){
+      // A tap inside a shot button selects a shot and must not also swing the bat.
+      Camera cam = GameManager.instance.cam;
+      if(RectTransformUtility.RectangleContainsScreenPoint(Shot1.rectTransform, Input.mousePosition, cam) || RectTransformUtility.RectangleContainsScreenPoint(Shot2.rectTransform, Input.mousePosition, cam) || RectTransformUtility.RectangleContainsScreenPoint(Shot3.rectTransform, Input.mousePosition, cam) || RectTransformUtility.RectangleContainsScreenPoint(Shot4.rectTransform, Input.mousePosition, cam)){
         return;
       }
       HitShot();

@@ -25,8 +25,11 @@ public class ChallengeManager : MonoBehaviour {
   // Use this for initialization
   void Awake()
   {
-    // Every load of a scene that holds this object adds another copy, and the newest becomes
-    // instance.
+    // A copy made by loading the scene again gives way to the one kept from the first load.
+    if (instance != null && instance != this) {
+      Destroy(this);
+      return;
+    }
     DontDestroyOnLoad(this);
     instance = this;
   }

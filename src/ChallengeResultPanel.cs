@@ -67,7 +67,7 @@ public class ChallengeResultPanel : MonoBehaviour
         Parent3DObject.SetActive(false);
 
         // Scored as on the mission result: runs per 100 balls times runs.
-        float totalRuns = (100.0f / ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
+        float totalRuns = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f / ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
         float finalScore = totalRuns * ScoreManager.instance.levelRuns;
 
         PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + (int)finalScore);

@@ -9,8 +9,8 @@ public class FPSDisplayScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		timeA = Time.timeSinceLevelLoad;
-		// Kept across scene loads, though timing uses time since the current scene loaded.
+		timeA = Time.time;
+		// Kept across scene loads; timing uses the time since the game started.
 		DontDestroyOnLoad (this);
 	}
 	
@@ -18,13 +18,13 @@ public class FPSDisplayScript : MonoBehaviour {
 	void Update () {
 		// Counts frames for about one second, then shows the count; the +1 includes the frame that
 		// closes the window.
-		if (Time.timeSinceLevelLoad - timeA <= 1) {
+		if (Time.time - timeA <= 1) {
 			fps++;
 		}
 		else
 		{
 			lastFPS = fps+1;
-			timeA = Time.timeSinceLevelLoad;
+			timeA = Time.time;
 			fps = 0;
 		}
 	}

@@ -76,9 +76,14 @@ public class FortunePanel : MonoBehaviour {
 		GoogleAnalyticsV4.instance.LogEvent ("FortuneScreenShownCounter", PlayerPrefs.GetInt("FortuneScreenShownCounter", 0).ToString (), string.Empty, 0);
 		
 		while (true) {
+			// Once every message has been shown, the round starts again with all of them.
+			if (fortuneMessageIds.Count == 0) {
+				ReadFortuneXML ();
+				foreach (string id in fortuneMessageIds)
+					PlayerPrefs.SetInt ("IsThisFortuneShown" + id, 0);
+			}
 			// Picks a random index; entries already shown are removed from the lists so they are
-			// not picked again this session. The loop cannot end once every message has been
-			// shown, and an empty list throws on the modulo.
+			// not picked again this session.
 			int finalFortuneMessageId = UnityEngine.Random.Range(1, 10000) % fortuneMessageIds.Count;
 			string msgId = fortuneMessageIds[finalFortuneMessageId];
 			
@@ -100,6 +105,11 @@ public class FortunePanel : MonoBehaviour {
 	{
 		// Same selection as the fortune, keyed by fact Id.
 		while (true) {
+			if (cricketMessageIds.Count == 0) {
+				ReadCricketFactsXML ();
+				foreach (string id in cricketMessageIds)
+					PlayerPrefs.SetInt ("IsThisFactShown" + id, 0);
+			}
 			int finalMessageId = UnityEngine.Random.Range(1, 10000) % cricketMessageIds.Count;
 			string msgId = cricketMessageIds[finalMessageId];
 			

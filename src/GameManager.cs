@@ -139,10 +139,9 @@ public class GameManager : MonoBehaviour
 
 	public void StartShowingCountDown()
 	{
-		// StopCoroutine is handed a fresh enumerator here, so a countdown that is already running
-		// keeps running alongside the new one.
-		StopCoroutine(ShowCountDown());
-		StartCoroutine(ShowCountDown());
+		// A countdown that is already running is stopped before the new one starts.
+		StopCoroutine("ShowCountDown");
+		StartCoroutine("ShowCountDown");
 	}
 
 	/// <summary>
@@ -307,7 +306,8 @@ public class GameManager : MonoBehaviour
 
 	/// <summary>
 	/// Without Play Games the player chases their own endless best, and the panel is hidden when no
-	/// best exists yet; with it, the rival comes from the loaded leaderboard users.
+	/// best exists yet; with it, the rival comes from the loaded leaderboard users, and the panel is
+	/// hidden while none is loaded.
 	/// </summary>
 	IEnumerator UpdateChaseObjectCoroutine()
 	{
@@ -328,6 +328,11 @@ public class GameManager : MonoBehaviour
 		}
 		else if (MultiplayerManager.instance.IsGPGSReadyToUse())
 		{
+			if (GPGSusers.Count == 0)
+			{
+				chaseObject.SetActive(false);
+				yield break;
+			}
 			UserProfile GPGSuser = GetNextGPGSUser();
 			chasePersonName.text = GPGSuser.iUserProfile.userName;
 			scoreToBeChased = GPGSuser.score;

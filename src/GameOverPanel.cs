@@ -28,9 +28,8 @@ public class GameOverPanel : MonoBehaviour
 	{
 		GoogleAnalyticsV4.instance.LogScreen("GameOver");
 		Parent3DObject.SetActive(false);
-        // Strike rate is runs per 100 balls, e.g. 30 runs off 20 balls gives 150. With zero balls
-        // the float division yields infinity or NaN.
-        float strikeRate    = 100f / ScoreManager.instance.numOfBallPlayedinSession * ScoreManager.instance.levelRuns;
+        // Strike rate is runs per 100 balls, e.g. 30 runs off 20 balls gives 150; 0 with no balls.
+        float strikeRate    = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : 100f / ScoreManager.instance.numOfBallPlayedinSession * ScoreManager.instance.levelRuns;
 		strikeRateText.text = ((int)strikeRate).ToString();
         // Score is strike rate times runs: 150 * 30 = 4500.
         int totalScore      = (int)(strikeRate * ScoreManager.instance.levelRuns);
@@ -106,13 +105,14 @@ public class GameOverPanel : MonoBehaviour
 		// wait for graphics to render
 		yield return new WaitForEndOfFrame();
 		// create new texture
-		Texture2D screenTexture = new Texture2D(Screen.width, Screen.height+400, TextureFormat.RGB24, true);
+		Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
 		// put buffer into texture
-		screenTexture.ReadPixels(new Rect(0.0f, 0.0f, Screen.width, Screen.height+400), 0, 0);
+		screenTexture.ReadPixels(new Rect(0.0f, 0.0f, Screen.width, Screen.height), 0, 0);
 		// apply
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		// A timestamped file name means each share writes a new file under persistentDataPath.
 		string destination = Path.Combine(Application.persistentDataPath, DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 		File.WriteAllBytes(destination, dataToSave);
@@ -129,7 +129,7 @@ public class GameOverPanel : MonoBehaviour
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "wwww.google.com");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "MYGame");
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 			currentActivity.Call("startActivity", intentObject);

@@ -178,7 +178,7 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 		Parent3DObject.SetActive (false);
 
 		// This is runs per 100 balls. For example, 30 runs off 20 balls gives 100/20*30 = 150.
-		float val = (100.0f/((float)ScoreManager.instance.numOfBallPlayedinSession)) * (float)ScoreManager.instance.levelRuns;
+		float val = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f/((float)ScoreManager.instance.numOfBallPlayedinSession)) * (float)ScoreManager.instance.levelRuns;
 		// Multiplied by runs again and truncated: 150*30 = 4500 points. It grows with the square
 		// of runs over balls.
 		int score_points_latest = (int)(val * (float)ScoreManager.instance.levelRuns);
@@ -252,15 +252,16 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 
 		// create a texture to pass to encoding
 
-		Texture2D screenTexture = new Texture2D(Screen.width, Screen.height+400, TextureFormat.RGB24, true);
+		Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
 
-		screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height+400), 0, 0);
+		screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 
 		screenTexture.Apply();
 
 		// encode texture into PNG
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 
 		// save picture (Application.persistentDataPath is accessible on mobile devices) 
 
@@ -289,7 +290,7 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "wwww.google.com");
 			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "MYGame");
 
-			intentObject.Call<AndroidJavaObject> ("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject> ("setType", "image/png");
 
 
 			AndroidJavaClass unity = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");

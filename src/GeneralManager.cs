@@ -76,8 +76,8 @@ public class GeneralManager : MonoBehaviour {
     public void ExitGame()
     {
         // Stopping first keeps a repeated exit press from starting a second delayed quit.
-        StopCoroutine(ExitGameNow());
-        StartCoroutine(ExitGameNow());
+        StopCoroutine("ExitGameNow");
+        StartCoroutine("ExitGameNow");
     }
 
     public void CancelAllNotifications()

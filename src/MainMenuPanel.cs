@@ -18,9 +18,7 @@ public class MainMenuPanel : MonoBehaviour {
 	}
 
 	void OnDisable(){
-		// StopCoroutine given a fresh HideBannerAds() enumerator does not stop the one started in
-		// OnEnable; that loop ends only because coroutines halt when the object is disabled.
-		StopCoroutine (HideBannerAds ());
+		StopCoroutine ("HideBannerAds");
 		BannerAdManager.instance.ShowBannerAd ();
 	}
 
@@ -97,7 +95,7 @@ public class MainMenuPanel : MonoBehaviour {
 
 		// Re-hides the banner every 5 seconds while this panel is active, in case something else
 		// showed it.
-		StartCoroutine (HideBannerAds ());
+		StartCoroutine ("HideBannerAds");
 		if (ShouldDailyBonusShown ()) {
 			dailyBonusScreen.SetActive (true);
 		}

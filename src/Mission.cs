@@ -61,8 +61,8 @@ public class Mission{
 	}
 
 	/// <summary>
-	/// Advances the saved goal by a per-mission step and returns it, or -1 once past the max. With
-	/// no saved goal the default is offset so the first call yields missionMinGoal, e.g. min 50:
+	/// Advances the saved goal by a per-mission step and returns it, or -1 once past the max or down
+	/// to zero. With no saved goal the default is offset so the first call yields missionMinGoal, e.g. min 50:
 	/// (50-10)+10 = 50.
 	/// </summary>
 	public int UpdateMissionGoal(){
@@ -73,15 +73,14 @@ public class Mission{
 		} else if (id.Equals ("SCORE_X_RUNS_TOTAL")) {
 			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal - 10) + 10;
 		} else if (id.Equals ("SCORE_50_IN_X_BALLS")) {
-			// Ball-count missions get harder downward: min 30 gives 30, then 26, 22; these stay at
-			// or below the max, so they never return -1.
+			// Ball-count missions get harder downward: min 30 gives 30, then 26, 22.
 			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal + 4) - 4;
 		} else if (id.Equals ("SCORE_100_IN_X_BALLS")) {
 			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal + 7) - 7;
 		} else {
 			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal - 1) + 1;
 		}
-		if (consider <= missionMaxGoal) {
+		if (consider <= missionMaxGoal && consider > 0) {
 			PlayerPrefs.SetInt (id + "CURRENT_GOAL", consider);
 			return consider;
 		}

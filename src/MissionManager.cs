@@ -104,8 +104,9 @@ public class MissionManager : MonoBehaviour
             case "SCORE_X_RUNS_TOTAL":
             return 100f/activeMission.GetCurrentMissionGoal() * PlayerPrefs.GetInt("TotalRunsForMissions", 0);
 
-            // GET_X_PERFECT_HITS_TOTAL has no case here and falls through to 0, unlike
-            // GetProgressText.
+            case "GET_X_PERFECT_HITS_TOTAL":
+            return (100f/activeMission.GetCurrentMissionGoal()) * PlayerPrefs.GetInt("numOfPerfectHitsTotal", 0);
+
             default:
             Debug.Log("It should not come here");
             break;

@@ -70,9 +70,7 @@ public class MissionResultPanel : MonoBehaviour
 
         if (MissionManager.instance.isActiveMissionCompleted)
         {
-            // Color takes 0..1 components, so these values clamp to full green and blue, which
-            // renders cyan.
-            completionStatusText.color = new Color(0f, 202f, 246f);
+            completionStatusText.color = new Color(0f, 202f / 255f, 246f / 255f);
             completionStatusText.text = "MISSON COMPLETED";
 
             bravoText.gameObject.SetActive(true);
@@ -104,9 +102,9 @@ public class MissionResultPanel : MonoBehaviour
 
         Parent3DObject.SetActive(false);
 
-        // Runs per 100 balls times runs, e.g. 40 runs off 20 balls gives 200*40 = 8000. Zero balls
-        // divides by zero and yields Infinity or NaN.
-        float totalRuns = (100.0f / ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
+        // Runs per 100 balls times runs, e.g. 40 runs off 20 balls gives 200*40 = 8000; 0 with no
+        // balls.
+        float totalRuns = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f / ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
         float finalScore = totalRuns * ScoreManager.instance.levelRuns;
 
         // The total accumulates in PlayerPrefs across every game.
@@ -145,13 +143,13 @@ public class MissionResultPanel : MonoBehaviour
     {
         isProcessing = true;
         yield return new WaitForEndOfFrame();
-        Texture2D screenTexture = new Texture2D(Screen.width, Screen.height + 400, TextureFormat.RGB24, true);
+        Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
 
-        // The read area is 400 pixels taller than the screen.
-        screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height + 400), 0, 0);
+        screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         screenTexture.Apply();
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
 
         string destination = System.IO.Path.Combine(Application.persistentDataPath,
                      System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -168,7 +166,7 @@ public class MissionResultPanel : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "wwww.google.com");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "MYGame");
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

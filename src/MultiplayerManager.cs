@@ -141,15 +141,14 @@ public class MultiplayerManager : MonoBehaviour
 			return;
 		}
 		
-		// Activate and InitializeInstance must run before Social.localUser.Authenticate so the
+		// InitializeInstance, then Activate, must run before Social.localUser.Authenticate so the
 		// call goes to Play Games with this config.
-		GooglePlayGames.PlayGamesPlatform.Activate ();
-		GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated ();
-		
 		GooglePlayGames.BasicApi.PlayGamesClientConfiguration config = new 
 			GooglePlayGames.BasicApi.PlayGamesClientConfiguration.Builder ().WithInvitationDelegate (OnInvitationReceived).Build ();
 		
 		GooglePlayGames.PlayGamesPlatform.InitializeInstance (config);
+		GooglePlayGames.PlayGamesPlatform.Activate ();
+		GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated ();
 
 
 		// Only success is handled; a failed sign-in leaves the GPGSSignedIn key unchanged.

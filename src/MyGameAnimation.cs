@@ -13,14 +13,12 @@ public class MyGameAnimation : MonoBehaviour {
 
 	void OnEnable () 
 	{
-		StartCoroutine(Animate());
+		StartCoroutine("Animate");
 	}
 
 	void OnDisable () 
 	{
-		// Animate() here builds a new enumerator, so this stop does not end the running one; the
-		// loop also ends when activeSelf turns false.
-		StopCoroutine(Animate());
+		StopCoroutine("Animate");
 	}
 
 	IEnumerator Animate()

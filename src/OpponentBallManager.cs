@@ -55,14 +55,13 @@ public class OpponentBallManager : MonoBehaviour {
 
 	private Vector3 preAnimP0_Left = new Vector3 (0, 0, 0);
 	/// <summary>
-	/// Screen.width in a field initializer runs when the object is built, so it reads the size at
-	/// that moment.
+	/// Set in Awake, as the engine allows no screen query while the object is built.
 	/// </summary>
-	private Vector3 preAnimP1_Left = new Vector3 (Screen.width / 2f, 0, 0);
+	private Vector3 preAnimP1_Left;
 	private Vector3 preAnimP2_Left;
 
-	private Vector3 preAnimP0_Right = new Vector3 (Screen.width, 0, 0);
-	private Vector3 preAnimP1_Right = new Vector3 (Screen.width / 2f, 0, 0);
+	private Vector3 preAnimP0_Right;
+	private Vector3 preAnimP1_Right;
 	private Vector3 preAnimP2_Right;
 	
 	[HideInInspector]
@@ -95,6 +94,9 @@ public class OpponentBallManager : MonoBehaviour {
 		// Needs opponentBall assigned in the inspector, since it is used in Awake.
 		opponentBall.ballState = OpponentBallManager.OpponentBallState.NONE;
 		opponentBall.hitTargetPos = new Vector3 (Screen.width / 2f, Screen.height + 20, 0);
+		preAnimP1_Left = new Vector3 (Screen.width / 2f, 0, 0);
+		preAnimP0_Right = new Vector3 (Screen.width, 0, 0);
+		preAnimP1_Right = new Vector3 (Screen.width / 2f, 0, 0);
 	}
 
 	// Use this for initialization

@@ -25,6 +25,7 @@ public class PowerUp : MonoBehaviour {
 
 	void OnDisable()
 	{
+		SetActive(false);
 	}
 
 	void OnTriggerEnter(Collider collider)
@@ -45,7 +46,7 @@ public class PowerUp : MonoBehaviour {
 		if(powerUpType == GameManager.PowerUpType.POWERUP_CASHPACK)
 		{
 			GameManager.instance.ShowIngameNotification("Cash Pack credited", 2);
-			SetActive(false);
+			SetActive(true);
 			// Cash packs add a fixed 2000 to the total.
 			GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + 2000);
 		}

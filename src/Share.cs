@@ -27,6 +27,7 @@ public class Share : MonoBehaviour
 
         // convert texture to PNG
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
 
         // save our test image (could be loaded anywhere)
         string destination = Path.Combine(Application.persistentDataPath,
@@ -46,7 +47,7 @@ public class Share : MonoBehaviour
 
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "wwww.google.com");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "MYGame");
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 

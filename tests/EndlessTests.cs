@@ -74,6 +74,8 @@ public class EndlessTests : GameTest
 		SwingFor(12);
 		int runs = ScoreManager.instance.levelRuns;
 		Assert.True(runs > 0);
+		Assert.False(GameManager.instance.chaseObject.activeSelf);
+		Assert.DoesNotContain("ArgumentOutOfRangeException", log.ToString());
 		Assert.Contains("Runs: " + runs, Show());
 		Assert.Equal(runs, PlayerPrefs.GetInt("TotalRuns"));
 		Assert.Equal(runs, PlayerPrefs.GetInt("EndlessModeBestRuns"));
@@ -168,7 +170,27 @@ public class EndlessTests : GameTest
 		cashPack.transform.position = new Vector3(6, -0.5f, 0);
 		int cash = GeneralManager.instance.GetTotalCash();
 		Run("press BatsManManager.SelectShot1");
-		SwingFor(15);
+		for (int i = 0; i < 50 && GeneralManager.instance.GetTotalCash() == cash; i++)
+			SwingFor(0.3f);
 		Assert.Equal(cash + 2000, GeneralManager.instance.GetTotalCash());
+
+		// The ball going through the pack again while it leaves pays nothing more.
+		Ball ball = BallManager.instance.currentBallLeft;
+		ball.transform.position = new Vector3(-6, 3, 0);
+		Run("wait 0.02");
+		ball.ballState = BallManager.BallState.MOVING_AFTER_HIT;
+		ball.transform.position = cashPack.transform.position;
+		Run("wait 0.02");
+		Assert.Equal(cash + 2000, GeneralManager.instance.GetTotalCash());
+	}
+
+	[Fact]
+	public void ATapOnAShotButtonDoesNotSwingTheBat()
+	{
+		StartEndless();
+		for (int i = 0; i < 40; i++)
+			Run("tap 150 65", "wait 0.28");
+		Assert.Equal(0, ScoreManager.instance.levelRuns);
+		Assert.Contains("RevivePanel", Show());
 	}
 }

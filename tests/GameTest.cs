@@ -18,7 +18,7 @@ public abstract class GameTest : IDisposable
 			Environment.SetEnvironmentVariable(setting, null);
 		Environment.SetEnvironmentVariable("PLAYGAMES_ROOM_PORT", "27611");
 		Console.SetOut(log);
-		Engine.Reset(7);
+		Engine.Reset(1);
 		PluginStandIns.Reset();
 		Scenes.Register();
 	}

@@ -120,7 +120,7 @@ public class MissionTests : GameTest
 
 	[Theory]
 	[InlineData("SCORE_X_RUNS_IN_A_GAME", 30, 50, "30 40 50 -1")]
-	[InlineData("SCORE_50_IN_X_BALLS", 40, 40, "40 36 32 28")]
+	[InlineData("SCORE_50_IN_X_BALLS", 8, 8, "8 4 -1 -1")]
 	[InlineData("SCORE_100_IN_X_BALLS", 70, 70, "70 63 56 49")]
 	[InlineData("GET_X_SIX_IN_A_ROW", 2, 3, "2 3 -1 -1")]
 	public void UpdateMissionGoalStepsPerIdAndStopsPastTheMax(string id, int min, int max, string goals)

@@ -15,7 +15,7 @@ public class ServicesTests : GameTest
 
 	void Relaunch()
 	{
-		Engine.Reset(7);
+		Engine.Reset(1);
 		PluginStandIns.Reset();
 		Launch();
 	}
@@ -181,6 +181,12 @@ public class ServicesTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("IsThisFortuneShown10"));
 		Assert.Equal(1, PlayerPrefs.GetInt("IsThisFactShown11"));
 		Assert.Matches("FortuneText: .+", Show());
+
+		// Every one has been shown now: the next day starts a new round.
+		PlayerPrefs.SetString("LaunchDate", DateTime.Now.Date.AddDays(-1).ToString());
+		Run("press FortunePanel.OKPressed", "press MainMenu.ShowFortuneCookiesScreen");
+		Assert.Equal(1, Enumerable.Range(1, 10).Count(id => PlayerPrefs.GetInt("IsThisFortuneShown" + id) == 1));
+		Assert.Equal(1, Enumerable.Range(1, 11).Count(id => PlayerPrefs.GetInt("IsThisFactShown" + id) == 1));
 	}
 
 	[Fact]

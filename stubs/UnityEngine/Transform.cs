@@ -94,4 +94,15 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Rect rect => new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y);
     }
+
+    /// <summary>Screen pixels to the camera's plane (orthographic, centred on the camera), then into the rect's own space.</summary>
+    public static class RectTransformUtility
+    {
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            float unitsPerPixel = 2f * cam.orthographicSize / cam.pixelHeight;
+            Vector3 world = cam.transform.position + new Vector3((screenPoint.x - cam.pixelWidth / 2f) * unitsPerPixel, (screenPoint.y - cam.pixelHeight / 2f) * unitsPerPixel, 0);
+            return rect.rect.Contains(rect.InverseTransformPoint(world));
+        }
+    }
 }
