@@ -92,7 +92,7 @@ public class AdMob : MonoBehaviour
 
 		public bool IsLoaded ()
 		{
-				return interstitial.IsLoaded ();
+				return interstitial != null && interstitial.IsLoaded ();
 		}
 
 		private void RequestInterstitial ()

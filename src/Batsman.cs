@@ -25,6 +25,7 @@ public class Batsman : MonoBehaviour
 
   void OnDrawGizmosSelected()
   {
+    if (rend == null) rend = GetComponent<Renderer>();
     Vector3 center = rend.bounds.center;
     float radius = rend.bounds.extents.magnitude;
 
