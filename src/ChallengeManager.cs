@@ -49,6 +49,8 @@ public class ChallengeManager : MonoBehaviour {
       return "SRILANKA";
     else if (team == TeamSelectionManager.TEAM.BANGLADESH)
       return "BANGLADESH";
+    else if (team == TeamSelectionManager.TEAM.NEWZEALAND)
+      return "NEWZEALAND";
     else if (team == TeamSelectionManager.TEAM.SOUTHAFRICA)
       return "SOUTHAFRICA";
     else if (team == TeamSelectionManager.TEAM.IRELAND)

@@ -51,7 +51,7 @@ public class ChallengeScreenPanel : MonoBehaviour {
             baseRunsByCurrentTeam = Random.Range(80, 150);
             do {
                 ChallengeManager.instance.opponentTeam = (TeamSelectionManager.TEAM)Random.Range(0, System.Enum.GetValues(typeof(TeamSelectionManager.TEAM)).Length);
-            } while (ChallengeManager.instance.opponentTeam == ChallengeManager.instance.currentTeam || ChallengeManager.instance.GetTeamName(ChallengeManager.instance.opponentTeam) == null);
+            } while (ChallengeManager.instance.opponentTeam == ChallengeManager.instance.currentTeam);
         }
         baseWicketsByCurrentTeam = 10 - ChallengeManager.instance.currentChallengeWickets;
 

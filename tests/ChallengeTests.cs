@@ -7,11 +7,18 @@ public class ChallengeTests : GameTest
 	ChallengeManager challenge => ChallengeManager.instance;
 	ChallengeScreenPanel screen => ChallengeScreenPanel.instance;
 
-	void OpenChallenges()
+	void OpenChallenges(string team = "India")
 	{
 		Launch();
 		Run("press DailyBonusPanel.ClosePressed", "press MainMenu.PlayButtonPressed",
-			"press TeamSelectionManager.TeamSelected_India", "press GameModeSelection.ChallengesModeSelection");
+			"press TeamSelectionManager.TeamSelected_" + team, "press GameModeSelection.ChallengesModeSelection");
+	}
+
+	[Fact]
+	public void TheScreenNamesEveryTeam()
+	{
+		OpenChallenges("Newzealand");
+		Assert.Contains("Team1NameText: NEWZEALAND", Show());
 	}
 
 	void Play()
