@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Transform and RectTransform (hierarchy, local and world placement).
+// Stand-in for the Unity engine: Transform, RectTransform and RectTransformUtility (hierarchy, local and world placement, screen points on rects).
 using System.Collections.Generic;
 
 namespace UnityEngine
