@@ -62,8 +62,8 @@ public class Mission{
 
 	/// <summary>
 	/// Advances the saved goal by a per-mission step and returns it, or -1 once past the max or down
-	/// to zero. With no saved goal the default is offset so the first call yields missionMinGoal, e.g. min 50:
-	/// (50-10)+10 = 50.
+	/// to zero. With no saved goal the default is offset so the first call yields missionMinGoal,
+	/// e.g. min 50: (50-10)+10 = 50.
 	/// </summary>
 	public int UpdateMissionGoal(){
 

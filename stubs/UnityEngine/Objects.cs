@@ -73,7 +73,6 @@ namespace UnityEngine
             if (!Engine.building) Engine.Refresh(this);
         }
 
-
         public T GetComponent<T>()
         {
             foreach (Component c in components) if (c is T t && !c.destroyed) return t;
