@@ -327,8 +327,8 @@ public class AdMob : MonoBehaviour
 				case REWARD_TYPE.CASH:
 						string type = args.Type;
 						double amount = args.Amount;
-						GeneralManager.instance.SetTotalCash (GeneralManager.instance.GetTotalCash () + 500);
-						GameManager.instance.ShowGenericNotification (500.ToString () + " cash credited", 2f);
+						GeneralManager.instance.SetTotalCash (GeneralManager.instance.GetTotalCash () + GameManager.REWARD_CASH_PER_VIDEO_AD);
+						GameManager.instance.ShowGenericNotification (GameManager.REWARD_CASH_PER_VIDEO_AD.ToString () + " cash credited", 2f);
 						break;
 				}
 		}

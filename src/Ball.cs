@@ -49,7 +49,7 @@ public class Ball : MonoBehaviour {
     [HideInInspector]
     public Rigidbody rigidBody;
 
-    private float decFactor = 0.02f;
+    private float decFactor = DEC_FACTOR;
 
     private Vector3 ballVelocity;
 
@@ -94,7 +94,7 @@ public class Ball : MonoBehaviour {
                 byte[] dataToBesent = new byte[2];
                 // Message code 82 tells the other player this batsman is out; the second byte is
                 // padding so the packet has two bytes.
-                dataToBesent[0] = 82;
+                dataToBesent[0] = (byte)Constants.DATA_TYPE.OPPONENT_RUNS;
                 dataToBesent[1] = 0;    // Dummy value just to fill up size
 
                 MultiplayerManager.instance.SendData(dataToBesent);
@@ -394,7 +394,7 @@ public class Ball : MonoBehaviour {
                             byte[] dataToBesent = new byte[1];
                             // Message code 84 tells the guest to shoot the ball, so both sides
                             // release it on the host's timing.
-                            dataToBesent[0] = 84;
+                            dataToBesent[0] = (byte)Constants.DATA_TYPE.OPPONENT_LAUNCH_BALL;
 
                             MultiplayerManager.instance.SendData(dataToBesent);
 

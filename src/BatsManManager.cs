@@ -188,8 +188,8 @@ public class BatsManManager : MonoBehaviour
     {
       // Two-byte message: byte 0 is the shot-select tag, byte 1 is the shot index 0 to 3. The
       // receiver must decode the same layout.
-      data[0] = (byte)83;
-      data[1] = (byte)0;
+      data[0] = (byte)Constants.DATA_TYPE.OPPONENT_BATSMAN_SHOT;
+      data[1] = 0;
       if(MultiplayerManager.instance.isRealTimeMultiplayerOn){
         // Sent unreliably (false), so the opponent may miss a shot change. The buffer is shared
         // and reused by every SelectShot call.
@@ -206,8 +206,8 @@ public class BatsManManager : MonoBehaviour
     shot2Rollover.SetActive(true);
     if(GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MULTIPLAYER)
     {
-      data[0] = (byte)83;
-      data[1] = (byte)1;
+      data[0] = (byte)Constants.DATA_TYPE.OPPONENT_BATSMAN_SHOT;
+      data[1] = 1;
       if(MultiplayerManager.instance.isRealTimeMultiplayerOn){
         PlayGamesPlatform.Instance.RealTime.SendMessageToAll(false, data);
       }
@@ -222,8 +222,8 @@ public class BatsManManager : MonoBehaviour
     shot3Rollover.SetActive(true);
     if(GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MULTIPLAYER)
     {
-      data[0] = (byte)83;
-      data[1] = (byte)2;
+      data[0] = (byte)Constants.DATA_TYPE.OPPONENT_BATSMAN_SHOT;
+      data[1] = 2;
       if(MultiplayerManager.instance.isRealTimeMultiplayerOn){
         PlayGamesPlatform.Instance.RealTime.SendMessageToAll(false, data);
       }
@@ -238,8 +238,8 @@ public class BatsManManager : MonoBehaviour
     shot4Rollover.SetActive(true);
     if(GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MULTIPLAYER)
     {
-      data[0] = (byte)83;
-      data[1] = (byte)3;
+      data[0] = (byte)Constants.DATA_TYPE.OPPONENT_BATSMAN_SHOT;
+      data[1] = 3;
       if(MultiplayerManager.instance.isRealTimeMultiplayerOn){
         PlayGamesPlatform.Instance.RealTime.SendMessageToAll(false, data);
       }

@@ -15,8 +15,8 @@ public class IngameMissionPanel : MonoBehaviour
     }
     void OnEnable()
     {
-        // Shows the stored mission index over a fixed total of 7, for example "3/7".
-        MissionNumberText.text = PlayerPrefs.GetInt("activeMissionIndex", 0) + "/" + 7;
+        // Shows the stored mission index over the total of 7 missions, for example "3/7".
+        MissionNumberText.text = PlayerPrefs.GetInt("activeMissionIndex", 0) + "/" + MissionManager.TOTAL_MISSIONS;
         MissionDesText.text = MissionManager.instance.activeMission.GetMissionDescription();
         MissionProgressText.text = MissionManager.instance.GetProgressText();
     }

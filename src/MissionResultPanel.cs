@@ -81,9 +81,8 @@ public class MissionResultPanel : MonoBehaviour
 
             // Granted each time this panel is enabled while the flag is set, so re-enabling it
             // pays again.
-            const int CASH_REWARD_FOR_MISSION = 500;
-            CashEarnedText.text = "Cash Rewarded:" + CASH_REWARD_FOR_MISSION;
-            GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + CASH_REWARD_FOR_MISSION);
+            CashEarnedText.text = "Cash Rewarded:" + GameManager.REWARD_CASH_ON_MISSION_COMPLETION;
+            GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + GameManager.REWARD_CASH_ON_MISSION_COMPLETION);
             
         }
         else

@@ -48,7 +48,7 @@ public class ScoreBoard : MonoBehaviour
 		// scores up to 255.
 		if (GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MULTIPLAYER && MultiplayerManager.instance.isRealTimeMultiplayerOn) {
 			byte[] bytesToSend = new byte[2];
-			bytesToSend [0] = 82;
+			bytesToSend [0] = (byte)Constants.DATA_TYPE.OPPONENT_RUNS;
 			bytesToSend [1] = (byte)AwardScore;
 			MultiplayerManager.instance.SendData (bytesToSend);
 		}
