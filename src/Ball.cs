@@ -477,31 +477,31 @@ public class Ball : MonoBehaviour {
                                                    BallManager.instance.ballResultTarget,
                                                    j);
 
-            if (gameObject.transform.localPosition.x > (float)GameManager.instance.HORIZONTAL_SIZE / 2 ||
-                gameObject.transform.localPosition.y < -(float)GameManager.instance.VERTICAL_SIZE / 2 ||
-                gameObject.transform.localPosition.y > (float)GameManager.instance.VERTICAL_SIZE / 2 ||
+            if (gameObject.transform.localPosition.x > GameManager.instance.HORIZONTAL_SIZE / 2 ||
+                gameObject.transform.localPosition.y < -GameManager.instance.VERTICAL_SIZE / 2 ||
+                gameObject.transform.localPosition.y > GameManager.instance.VERTICAL_SIZE / 2 ||
                 transform.localPosition.x < -(GameManager.instance.HORIZONTAL_SIZE / 2 + 5) 
 
                )
             {
                 // Pins the ball just half a unit outside the edge it crossed, so it stays out of
                 // play while runs are scored.
-                if (transform.localPosition.x > (float)GameManager.instance.HORIZONTAL_SIZE / 2)
+                if (transform.localPosition.x > GameManager.instance.HORIZONTAL_SIZE / 2)
                 {
-                    transform.localPosition = new Vector3((float)GameManager.instance.HORIZONTAL_SIZE / 2 + 0.5f,
+                    transform.localPosition = new Vector3(GameManager.instance.HORIZONTAL_SIZE / 2 + 0.5f,
                                                           transform.localPosition.y,
                                                           transform.localPosition.z);
                 }
-                else if (transform.localPosition.y < -(float)GameManager.instance.VERTICAL_SIZE / 2)
+                else if (transform.localPosition.y < -GameManager.instance.VERTICAL_SIZE / 2)
                 {
                     transform.localPosition = new Vector3( transform.localPosition.x ,
-                                                          -(float)GameManager.instance.VERTICAL_SIZE / 2 - 0.5f,
+                                                          -GameManager.instance.VERTICAL_SIZE / 2 - 0.5f,
                                                           transform.localPosition.z);
                 }
-                else if (transform.localPosition.y > (float)GameManager.instance.VERTICAL_SIZE / 2)
+                else if (transform.localPosition.y > GameManager.instance.VERTICAL_SIZE / 2)
                 {
                     transform.localPosition = new Vector3(transform.localPosition.x ,
-                                                          (float)GameManager.instance.VERTICAL_SIZE / 2 + 0.5f,
+                                                          GameManager.instance.VERTICAL_SIZE / 2 + 0.5f,
                                                           transform.localPosition.z);
                 }
 

@@ -210,7 +210,7 @@ public class Bat : MonoBehaviour {
                 BallManager.instance.ballHitPos = BallManager.instance.currentBallLeft.gameObject.transform.localPosition;
                 // The target lies one full field width along the shot direction, which puts it
                 // beyond the play area so the bounds check in Ball ends the flight.
-                BallManager.instance.ballResultTarget = (BallManager.instance.ballHitPos + resultVector * ((float)GameManager.instance.HORIZONTAL_SIZE));
+                BallManager.instance.ballResultTarget = (BallManager.instance.ballHitPos + resultVector * GameManager.instance.HORIZONTAL_SIZE);
                 // z is forced to 100 for the flight target.
                 BallManager.instance.ballResultTarget = new Vector3(BallManager.instance.ballResultTarget.x, BallManager.instance.ballResultTarget.y, 100);
 
