@@ -325,8 +325,6 @@ public class AdMob : MonoBehaviour
 						DotsManager.instance.getOneFreeWicketPanel.GetComponent<GetOneFreeWicketPanel> ().FreeWicketOnWatchingAd ();
 						break;
 				case REWARD_TYPE.CASH:
-						string type = args.Type;
-						double amount = args.Amount;
 						GeneralManager.instance.SetTotalCash (GeneralManager.instance.GetTotalCash () + GameManager.REWARD_CASH_PER_VIDEO_AD);
 						GameManager.instance.ShowGenericNotification (GameManager.REWARD_CASH_PER_VIDEO_AD.ToString () + " cash credited", 2f);
 						break;

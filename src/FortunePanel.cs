@@ -39,7 +39,6 @@ public class FortunePanel : MonoBehaviour {
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.LoadXml (asset.text);
-		XmlNode node = xmlDoc.FirstChild;
 		XmlNodeList messageNodeList = xmlDoc.GetElementsByTagName("MessageObject");
 		for (int i = 0; i <messageNodeList.Count; i++)
 		{
@@ -58,7 +57,6 @@ public class FortunePanel : MonoBehaviour {
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.LoadXml (asset.text);
-		XmlNode node = xmlDoc.FirstChild;
 		XmlNodeList messageNodeList = xmlDoc.GetElementsByTagName("Fact");
 		for (int i = 0; i <messageNodeList.Count; i++)
 		{
@@ -138,7 +136,6 @@ public class FortunePanel : MonoBehaviour {
 			GetFortuneMessage ();
 			GetCricketMessage ();
 		} else {
-			var Later_time = System.DateTime.Now;
 			// The stored date is parsed with the current culture, as it was written with ToString.
 			var Earlier_time = Convert.ToDateTime (PlayerPrefs.GetString ("LaunchDate")) ;
 			// Compares calendar dates only, so new content appears once per day, not every 24

@@ -188,8 +188,7 @@ public class GameManager : MonoBehaviour
 		Debug.Log("Camera.main.pixelHeight:" + cam.pixelHeight + ":"+cam.pixelWidth+":" + HORIZONTAL_SIZE);
 		// The batsman sits one eighth of the view width in from the left edge; with
 		// HORIZONTAL_SIZE 16 this gives -8 + 2 = -6.
-		float fxxx          = (HORIZONTAL_SIZE / 8f);
-		BATSMAN_X_POS       = -(HORIZONTAL_SIZE / 2f) + fxxx;
+		BATSMAN_X_POS       = -(HORIZONTAL_SIZE / 2f) + HORIZONTAL_SIZE / 8f;
 
 		Debug.Log("BATSMAN_X_POS:" + BATSMAN_X_POS + ":" + -BATSMAN_X_POS / 2f);
 		// Ring starts at half the batsman's distance from centre, on the same side: BATSMAN_X_POS
@@ -242,8 +241,7 @@ public class GameManager : MonoBehaviour
 		{
 			// Random.Range is given two ints here, so the wait is a whole number of seconds from
 			// 50 to 89.
-			float rand1 = Random.Range(50, 90);
-			yield return new WaitForSeconds(rand1);
+			yield return new WaitForSeconds(Random.Range(50, 90));
 			if (powerUp_Cashpack.activeSelf == false && powerUp_Cashpack.GetComponent<PowerUp>().IsActive() == false)
 				StartCoroutine(ActivatePowerUp(powerUp_Cashpack));
 		}

@@ -624,8 +624,7 @@ public class GeneralManager : MonoBehaviour {
     public Texture2D myAdDownloadedImage;
     IEnumerator LoadXML()
     {
-        string url = XML_PATH;
-        WWW www = new WWW(url);
+        WWW www = new WWW(XML_PATH);
 		
         // The request is already running; the three second wait only delays reading the reply and
         // parsing it.

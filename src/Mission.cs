@@ -34,13 +34,11 @@ public class Mission{
 	}
 		
 	public void SetMissionMaxGoal(string goal){
-		int goalInt = int.Parse (goal);
-		missionMaxGoal = goalInt;
+		missionMaxGoal = int.Parse (goal);
 	}
 
 	public void SetMissionMinGoal(string goal){
-		int goalInt = int.Parse (goal);
-		missionMinGoal = goalInt ;
+		missionMinGoal = int.Parse (goal);
 	}
 
 	public int GetMissionMaxGoal(){
@@ -52,8 +50,7 @@ public class Mission{
 	}
 
 	public void SetProbablity(string p){
-		int probIn = int.Parse (p);
-		probaility = probIn;
+		probaility = int.Parse (p);
 	}
 
 	public int GetProbablity(){

@@ -173,7 +173,6 @@ public class MissionManager : MonoBehaviour
        // Null resolver keeps LoadXml from fetching any external DTD or entity.
        doc.XmlResolver = null;
        doc.LoadXml(missionXMLText.text);
-       XmlNode node = doc.FirstChild;
        XmlNodeList levelsList = doc.GetElementsByTagName("Mission");
        for(int i = 0; i < levelsList.Count; i++) 
        {

@@ -134,8 +134,7 @@ public class MyMultiplayerEventListener : RealTimeMultiplayerListener
 		string user_id = PlayGamesPlatform.Instance.GetUserId();
 		string user_id_string = "U" + "$" + user_id;
 
-		byte[] user_id_data = new byte[user_id_string.Length];
-		user_id_data = System.Text.Encoding.Default.GetBytes(user_id_string);
+		byte[] user_id_data = System.Text.Encoding.Default.GetBytes(user_id_string);
 
 		MultiplayerManager.instance.SendData(user_id_data);
 	}

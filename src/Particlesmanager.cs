@@ -67,8 +67,7 @@ public class ParticlesManager : MonoBehaviour {
 		particleCounter = 0;
 		isBurstMultiColor = isMultiColor;
 		int i = 0;
-		int LENG = particles.Length;
-		while(i < LENG)
+		while(i < particles.Length)
 		{
 			if(!isThisPerfect){
 				particles[i].SetActive(true);

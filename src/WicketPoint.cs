@@ -19,7 +19,6 @@ public class WicketPoint : MonoBehaviour
         iTween.PunchScale(gameObject, iTween.Hash("x", 1.5f, "y", 1.5f, "z", 1.5f,
             "time", 0.5f));
         yield return new WaitForSeconds(0.6f);
-        Vector3 startPos = this.transform.localPosition;
         // Translate defaults to local space, so stepping out and back reads the target without
         // moving the object.
         this.transform.Translate(40, 0, 0);
