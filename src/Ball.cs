@@ -91,13 +91,13 @@ public class Ball : MonoBehaviour {
             // Send this message to other player
             if (MultiplayerManager.instance.isRealTimeMultiplayerOn)
             {
-                byte[] dataToBesent = new byte[2];
+                byte[] dataToBeSent = new byte[2];
                 // Message code 82 tells the other player this batsman is out; the second byte is
                 // padding so the packet has two bytes.
-                dataToBesent[0] = (byte)Constants.DATA_TYPE.OPPONENT_RUNS;
-                dataToBesent[1] = 0;    // Dummy value just to fill up size
+                dataToBeSent[0] = (byte)Constants.DATA_TYPE.OPPONENT_RUNS;
+                dataToBeSent[1] = 0;    // Dummy value just to fill up size
 
-                MultiplayerManager.instance.SendData(dataToBesent);
+                MultiplayerManager.instance.SendData(dataToBeSent);
             }
 
             
@@ -210,9 +210,9 @@ public class Ball : MonoBehaviour {
         // The display speed (50 to 150) is remapped to a multiplier of 0.8 to 1.5, which scales
         // both the step size and the gravity step. For example, 100 gives 1.15, so the step size
         // is 0.018975.
-        float actualBallSpeed = BallManager.instance.GetBowlingSpeed(BallManager.instance.bowlingType);
+        float ballDisplaySpeed = BallManager.instance.GetBowlingSpeed(BallManager.instance.bowlingType);
 
-        ballSpeed = BallManager.instance.GetActualBallSpeed(actualBallSpeed);
+        ballSpeed = BallManager.instance.GetActualBallSpeed(ballDisplaySpeed);
 
         CONST_DELTA_TIME = 0.0165f * ballSpeed;
         BALL_VELOCITY_REDUCING_CONST = 0.165f * ballSpeed;
@@ -391,12 +391,12 @@ public class Ball : MonoBehaviour {
                         {
                             // Only master will send the following message:
                             // "SHOOT THE BALL!"
-                            byte[] dataToBesent = new byte[1];
+                            byte[] dataToBeSent = new byte[1];
                             // Message code 84 tells the guest to shoot the ball, so both sides
                             // release it on the host's timing.
-                            dataToBesent[0] = (byte)Constants.DATA_TYPE.OPPONENT_LAUNCH_BALL;
+                            dataToBeSent[0] = (byte)Constants.DATA_TYPE.OPPONENT_LAUNCH_BALL;
 
-                            MultiplayerManager.instance.SendData(dataToBesent);
+                            MultiplayerManager.instance.SendData(dataToBeSent);
 
                             // The host sender has to also shoot the ball
                             ShootBall();

@@ -151,7 +151,7 @@ public class Bat : MonoBehaviour {
         if (c.name.Equals("Ball"))
         {
             // A hit counts only during the bat's HIT state while no animation is playing.
-            if (BatsManManager.instance.batState == BatsManManager.BatState.HIT && !BatsManManager.instance.GetCurrentAnimation())
+            if (BatsManManager.instance.batState == BatsManManager.BatState.HIT && !BatsManManager.instance.GetCurrentAnimationIdle())
             {
 
 

@@ -164,7 +164,7 @@ public class BatsManManager : MonoBehaviour
   /// <summary>
   /// Returns true only while Idle plays, so false means a shot animation is running.
   /// </summary>
-  public bool GetCurrentAnimation()
+  public bool GetCurrentAnimationIdle()
   {
     return animation.IsPlaying("Idle");
   }

@@ -67,8 +67,8 @@ public class ChallengeResultPanel : MonoBehaviour
         Parent3DObject.SetActive(false);
 
         // Scored as on the mission result: runs per 100 balls times runs.
-        float totalRuns = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f / ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
-        float finalScore = totalRuns * ScoreManager.instance.levelRuns;
+        float strikeRate = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f / ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
+        float finalScore = strikeRate * ScoreManager.instance.levelRuns;
 
         PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + (int)finalScore);
         totalScoreText.text = PlayerPrefs.GetInt("TotalScore", 0).ToString();

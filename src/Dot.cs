@@ -205,8 +205,8 @@ public class Dot : MonoBehaviour {
 		{
 			// Random.Range(1, 100) yields 1 to 99, so values below 50 come slightly less often
 			// than the others.
-			float num = Random.Range (1, 100);
-			if (num < 50) {
+			float randomChance = Random.Range (1, 100);
+			if (randomChance < 50) {
 				preAnimP0 = new Vector2 (Screen.width, Screen.height);
 				preAnimP1 = new Vector2 (Screen.width, circlePosY - (Screen.width / 4f));
 				preAnimP2 = new Vector2 (((currentDotRectTransform.rect.width / 2) + 30), circlePosY);

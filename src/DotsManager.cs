@@ -61,7 +61,7 @@ public class DotsManager : MonoBehaviour {
 		challengesGameOver.SetActive (false);
 	}
 
-	public void SomeRandomFunction()
+	public void ClearFirstClick()
 	{
 		isThisFirstClick = false;
 	}

@@ -82,17 +82,17 @@ public class FortunePanel : MonoBehaviour {
 			}
 			// Picks a random index; entries already shown are removed from the lists so they are
 			// not picked again this session.
-			int finalFortuneMessageId = UnityEngine.Random.Range(1, 10000) % fortuneMessageIds.Count;
-			string msgId = fortuneMessageIds[finalFortuneMessageId];
+			int fortuneIndex = UnityEngine.Random.Range(1, 10000) % fortuneMessageIds.Count;
+			string msgId = fortuneMessageIds[fortuneIndex];
 			
 			// The shown flag is stored per message Id, so it survives restarts and message
 			// reordering.
 			if (PlayerPrefs.GetInt ("IsThisFortuneShown" + msgId,0) == 1) {
 				
-				fortuneMessageIds.RemoveAt (finalFortuneMessageId);
-				fortuneMessages.RemoveAt (finalFortuneMessageId);
+				fortuneMessageIds.RemoveAt (fortuneIndex);
+				fortuneMessages.RemoveAt (fortuneIndex);
 			} else {
-				fortuneText.text = fortuneMessages [finalFortuneMessageId];
+				fortuneText.text = fortuneMessages [fortuneIndex];
 				PlayerPrefs.SetInt ("IsThisFortuneShown" + msgId,1);
 				break;
 			}
@@ -108,15 +108,15 @@ public class FortunePanel : MonoBehaviour {
 				foreach (string id in cricketMessageIds)
 					PlayerPrefs.SetInt ("IsThisFactShown" + id, 0);
 			}
-			int finalMessageId = UnityEngine.Random.Range(1, 10000) % cricketMessageIds.Count;
-			string msgId = cricketMessageIds[finalMessageId];
+			int factIndex = UnityEngine.Random.Range(1, 10000) % cricketMessageIds.Count;
+			string msgId = cricketMessageIds[factIndex];
 			
 			if (PlayerPrefs.GetInt ("IsThisFactShown" + msgId,0) == 1) {
 				
-				cricketMessageIds.RemoveAt (finalMessageId);
-				cricketMessages.RemoveAt (finalMessageId);
+				cricketMessageIds.RemoveAt (factIndex);
+				cricketMessages.RemoveAt (factIndex);
 			} else {
-				cricketFactText.text = cricketMessages [finalMessageId];
+				cricketFactText.text = cricketMessages [factIndex];
 				PlayerPrefs.SetInt ("IsThisFactShown" + msgId,1);
 				break;
 			}

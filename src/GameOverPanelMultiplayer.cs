@@ -178,10 +178,10 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 		Parent3DObject.SetActive (false);
 
 		// This is runs per 100 balls. For example, 30 runs off 20 balls gives 100/20*30 = 150.
-		float val = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f/ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
+		float strikeRate = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f/ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
 		// Multiplied by runs again and truncated: 150*30 = 4500 points. It grows with the square
 		// of runs over balls.
-		int score_points_latest = (int)(val * ScoreManager.instance.levelRuns);
+		int score_points_latest = (int)(strikeRate * ScoreManager.instance.levelRuns);
 
 		// The total accumulates across matches under the "TotalScore" key.
 		PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + score_points_latest);

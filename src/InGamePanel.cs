@@ -60,7 +60,7 @@ public class InGamePanel : MonoBehaviour {
         if (!MissionManager.instance.isActiveMissionCompleted)
         {
             // Progress is a percentage, so 75 becomes a slider value of 0.75.
-            ScoreManager.instance.missionProgressSlider.value = MissionManager.instance.GetProgressInPrecentage() / 100f;
+            ScoreManager.instance.missionProgressSlider.value = MissionManager.instance.GetProgressInPercentage() / 100f;
 
             bool isMissionCompleted = MissionManager.instance.CheckForMissionCompletion();
 

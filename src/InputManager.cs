@@ -74,7 +74,7 @@ public class InputManager : MonoBehaviour
             {
                 if (!CheckForClickOnPauseButton(touch.position) && DotsManager.instance.isThisFirstClick)
                 {
-                    DotsManager.instance.SomeRandomFunction();
+                    DotsManager.instance.ClearFirstClick();
 
                     // Cleared so later touches are ignored until something sets the flag back.
                     DotsManager.instance.isThisFirstClick = false;

@@ -176,7 +176,7 @@ public class MainMenu : MonoBehaviour {
 		InputManager.instance.enableInputTaking = false;
 	}
 
-	IEnumerator ShoePauseMenu(){
+	IEnumerator ShowPauseMenu(){
 		if (GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MULTIPLAYER) {
 			MultiplayerManager.instance.LeaveRoom ();
 		}
@@ -194,7 +194,7 @@ public class MainMenu : MonoBehaviour {
 
 	public void PauseMenuButtonPressed(){
 		SoundManager.instance.PlayButtonClickSFX ();
-		StartCoroutine (ShoePauseMenu());
+		StartCoroutine (ShowPauseMenu());
 		SoundManager.instance.StopInGameMusic ();
 		SoundManager.instance.PlayMainMenuMusic ();
 	}

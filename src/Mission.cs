@@ -7,7 +7,7 @@ public class Mission{
 	int missionMinGoal;
 	int missionMaxGoal;
 	string missionDescription;
-	int probaility;
+	int probability;
 
 	bool isThisMissionDead;
 
@@ -49,12 +49,12 @@ public class Mission{
 		return missionMinGoal;
 	}
 
-	public void SetProbablity(string p){
-		probaility = int.Parse (p);
+	public void SetProbability(string p){
+		probability = int.Parse (p);
 	}
 
-	public int GetProbablity(){
-		return probaility;
+	public int GetProbability(){
+		return probability;
 	}
 
 	/// <summary>
@@ -64,22 +64,22 @@ public class Mission{
 	/// </summary>
 	public int UpdateMissionGoal(){
 
-		int consider;
+		int nextGoal;
 		if (id.Equals ("SCORE_X_RUNS_IN_A_GAME")) {
-			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal - 10) + 10;
+			nextGoal = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal - 10) + 10;
 		} else if (id.Equals ("SCORE_X_RUNS_TOTAL")) {
-			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal - 10) + 10;
+			nextGoal = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal - 10) + 10;
 		} else if (id.Equals ("SCORE_50_IN_X_BALLS")) {
 			// Ball-count missions get harder downward: min 30 gives 30, then 26, 22.
-			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal + 4) - 4;
+			nextGoal = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal + 4) - 4;
 		} else if (id.Equals ("SCORE_100_IN_X_BALLS")) {
-			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal + 7) - 7;
+			nextGoal = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal + 7) - 7;
 		} else {
-			consider = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal - 1) + 1;
+			nextGoal = PlayerPrefs.GetInt (id + "CURRENT_GOAL", missionMinGoal - 1) + 1;
 		}
-		if (consider <= missionMaxGoal && consider > 0) {
-			PlayerPrefs.SetInt (id + "CURRENT_GOAL", consider);
-			return consider;
+		if (nextGoal <= missionMaxGoal && nextGoal > 0) {
+			PlayerPrefs.SetInt (id + "CURRENT_GOAL", nextGoal);
+			return nextGoal;
 		}
 		return -1;
 	}

@@ -68,7 +68,7 @@ public class MissionManager : MonoBehaviour
     /// Returns progress as a percentage of the current goal, e.g. goal 5 with 2 sixes gives 100/5*2
     /// = 40. Values can exceed 100 when the goal is overshot.
     /// </summary>
-    public float GetProgressInPrecentage()
+    public float GetProgressInPercentage()
     {
         switch(activeMission.GetId())
         {
@@ -198,7 +198,7 @@ public class MissionManager : MonoBehaviour
             missions[i].SetMissionMaxGoal(att3.InnerText);
 
             XmlNode att4 = levelInfo.SelectSingleNode("Probability");
-            missions[i].SetProbablity(att4.InnerText);
+            missions[i].SetProbability(att4.InnerText);
 
             if (PlayerPrefs.HasKey(missions[i] + "CURRENT_GOAL")) {
                 PlayerPrefs.SetInt(missions[i] + "CURRENT_GOAL", missions[i].GetMissionMinGoal());
@@ -388,18 +388,18 @@ public class MissionManager : MonoBehaviour
     {
         List<string> ids = new List<string>();
         List<int> probabilityList = new List<int>();
-        int totalProbablity = 0; 
+        int totalProbability = 0; 
         int i;
 
         for (i = 0; i < TOTAL_MISSIONS; i++) {
             if (!prevMissionID.Equals(missions[i].GetId())) {
                 ids.Add(missions[i].GetId());
-                probabilityList.Add(missions[i].GetProbablity());
-                totalProbablity = totalProbablity + missions[i].GetProbablity();
+                probabilityList.Add(missions[i].GetProbability());
+                totalProbability = totalProbability + missions[i].GetProbability();
             }
         }
 
-        float multiplicationFactor = (100 / (float)totalProbablity);
+        float multiplicationFactor = (100 / (float)totalProbability);
         // Integer Range excludes the max, so the roll is 1..99. Float rounding in sum can leave
         // the last bucket short, which ends in the error path.
         float randomResult = UnityEngine.Random.Range(1, 100);

@@ -103,8 +103,8 @@ public class MissionResultPanel : MonoBehaviour
 
         // Runs per 100 balls times runs, e.g. 40 runs off 20 balls gives 200*40 = 8000; 0 with no
         // balls.
-        float totalRuns = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f / ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
-        float finalScore = totalRuns * ScoreManager.instance.levelRuns;
+        float strikeRate = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100.0f / ScoreManager.instance.numOfBallPlayedinSession) * ScoreManager.instance.levelRuns;
+        float finalScore = strikeRate * ScoreManager.instance.levelRuns;
 
         // The total accumulates in PlayerPrefs across every game.
         PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + (int)finalScore);

@@ -27,12 +27,12 @@ public class MyMultiplayerEventListener : RealTimeMultiplayerListener
 		// is ignored.
 		if(data[0] == (byte)Constants.DATA_TYPE.OPPONENT_AVATAR_USER_ID)
 		{
-			string temp_string = System.Text.Encoding.Default.GetString(data);
-			string[] temp_split_dollar = temp_string.Split('$');
+			string message = System.Text.Encoding.Default.GetString(data);
+			string[] messageParts = message.Split('$');
 
-			if(temp_split_dollar.Length > 1)
+			if(messageParts.Length > 1)
 			{
-				MultiplayerManager.instance.opponentUserId = temp_split_dollar[1];
+				MultiplayerManager.instance.opponentUserId = messageParts[1];
 				MultiplayerManager.instance.LoadOpponentPic();
 			}
 		}
@@ -82,11 +82,11 @@ public class MyMultiplayerEventListener : RealTimeMultiplayerListener
 		MultiplayerManager.instance.isRealTimeMultiplayerOn = false;
 	}
 
-	public void OnRoomConnected(bool flag) 
+	public void OnRoomConnected(bool success) 
     {
 		showingWaitingRoom = false;
 		
-		if (flag)
+		if (success)
 		{
 			MultiplayerManager.instance.isRealTimeMultiplayerOn = true;
 			MultiplayerManager.instance.player = PlayGamesPlatform.Instance.RealTime.GetSelf();

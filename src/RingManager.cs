@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class RingManager : MonoBehaviour
 {
 	/// <summary>
-	/// Not read by the shown code.
+	/// Not read anywhere.
 	/// </summary>
 	private const int FRAMES_FOR_RING_MOVEMENT = 100;
 	public Image ring;

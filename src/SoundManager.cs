@@ -63,8 +63,8 @@ public class SoundManager : MonoBehaviour
     {
         if (GameManager.instance.isSFXEnabled())
         {
-            float z = UnityEngine.Random.Range(1, 1000);
-            if (z < 500)
+            float randomNumber = UnityEngine.Random.Range(1, 1000);
+            if (randomNumber < 500)
             {
                 applauseSFX1.Play();
             }
@@ -72,9 +72,9 @@ public class SoundManager : MonoBehaviour
             {
                 applauseSFX2.Play();
             }
-            if (z < 200)
+            if (randomNumber < 200)
             {
-                if (z < 100)
+                if (randomNumber < 100)
                 {
                     hornSFX1.Play();
                 }
@@ -90,21 +90,21 @@ public class SoundManager : MonoBehaviour
     {
         if (GameManager.instance.isSFXEnabled())
         {
-            int z = UnityEngine.Random.Range(1, 4000);
+            int randomNumber = UnityEngine.Random.Range(1, 4000);
 
-            if (z < 1000)
+            if (randomNumber < 1000)
             {
                 BallHit1.Play();
             }
-            else if (z < 2000)
+            else if (randomNumber < 2000)
             {
                 BallHit2.Play();
             }
-            else if (z < 3000)
+            else if (randomNumber < 3000)
             {
                 BallHit3.Play();
             }
-            else if (z < 1000 * 4)
+            else if (randomNumber < 1000 * 4)
             {
                 BallHit4.Play();
             }

@@ -13,8 +13,8 @@ public class TutorialText : MonoBehaviour
 
     void Update()
     {
-        float z = 1 + Mathf.PingPong(Time.time * 0.05f, 0.5f);
-        gameObject.transform.localScale=(new Vector3(z, z, z));
+        float scale = 1 + Mathf.PingPong(Time.time * 0.05f, 0.5f);
+        gameObject.transform.localScale=(new Vector3(scale, scale, scale));
 
     }
 }

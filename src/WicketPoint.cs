@@ -58,7 +58,7 @@ public class WicketPoint : MonoBehaviour
     void Update()
     {
         // Scale pulses between 1 and 1.25, one full cycle per second.
-        float val = 1 + Mathf.PingPong(Time.time * 0.5f, 0.25f);
-        gameObject.transform.localScale = new Vector3(val, val, val);
+        float scale = 1 + Mathf.PingPong(Time.time * 0.5f, 0.25f);
+        gameObject.transform.localScale = new Vector3(scale, scale, scale);
     }
 }
