@@ -1,5 +1,4 @@
 using UnityEngine;
-using BetterJSON;
 
 /// <summary>
 /// Starts dot movement on the first touch of play that lands outside the pause button.

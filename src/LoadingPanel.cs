@@ -1,5 +1,4 @@
 using UnityEngine;
-using BetterJSON;
 using Utils;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

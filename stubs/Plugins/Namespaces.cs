@@ -1,4 +1,3 @@
-// Stands in for the BetterJSON and Utils namespaces of plug-ins the game imports with `using` but
-// takes nothing from: the namespaces only need to exist.
-namespace BetterJSON { internal class NamespaceMarker { } }
+// Stands in for the Utils namespace of a plug-in the game imports with `using` but takes nothing
+// from: the namespace only needs to exist.
 namespace Utils { internal class NamespaceMarker { } }
