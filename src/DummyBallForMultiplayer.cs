@@ -106,9 +106,9 @@ public class DummyBallForMultiplayer : MonoBehaviour {
 			{
 				// Scales movement by the frame time relative to a 60 fps frame, e.g. a 0.0333 s
 				// frame doubles the step.
-				float currentFPS = Time.deltaTime/0.01666f;
-				transform.Translate(CONST_DELTA_TIME * ballVelocity * currentFPS, Space.World);
-				ballVelocity.y -= BALL_VELOCITY_REDUCING_CONST * currentFPS;
+				float deltaTime = Time.deltaTime/0.01666f;
+				transform.Translate(CONST_DELTA_TIME * ballVelocity * deltaTime, Space.World);
+				ballVelocity.y -= BALL_VELOCITY_REDUCING_CONST * deltaTime;
 			}
 
 			// Once the ball leaves the left edge by 5 units it returns to its start position and

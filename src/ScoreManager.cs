@@ -192,10 +192,10 @@ public class ScoreManager : MonoBehaviour
 		StartCoroutine ("AnimateStadiumLights");
 	}
 
-	public void UpdateLevelRuns (int score1)
+	public void UpdateLevelRuns (int runs)
 	{
-		// score1 is already doubled when the multiplier is on.
-		levelRuns += score1;
+		// The runs are already doubled when the multiplier is on.
+		levelRuns += runs;
 
 		//check if ChaseObject is active and then update the total scores accordingly, so that the circuit score remains updated in realtime.
 		if (GameManager.instance.chaseObject.activeSelf) {
@@ -243,7 +243,7 @@ public class ScoreManager : MonoBehaviour
 
 
 		// The lifetime run total is updated in every mode, including challenges.
-		PlayerPrefs.SetInt ("TotalRuns", PlayerPrefs.GetInt ("TotalRuns", 0) + score1);
+		PlayerPrefs.SetInt ("TotalRuns", PlayerPrefs.GetInt ("TotalRuns", 0) + runs);
 
 
 	}
